@@ -46,7 +46,7 @@ namespace BurningStudioCompact
 
 			var text = Ash_Lang2.Interop.Lang._("BurningStudioCompact.BurningStudioCompact.BurnPage.Burn", "Burn disc");
 
-			switch (info.nProgressType)
+			switch ((BurningStudioSmart.BurningStudioSmart.ProgressType)info.nProgressType)
 			{
 				case BurningStudioSmart.BurningStudioSmart.ProgressType.BSSPT_WRITING_CDDVD:
 					text = Ash_Lang2.Interop.Lang._("BurningStudioCompact.BurningStudioCompact.BurnPage.WriteDisc", "Write disc");

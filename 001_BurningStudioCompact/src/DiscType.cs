@@ -9,7 +9,6 @@ using BSC = BurningStudioCompact;
 using BSC_I = BurningStudioCompact.Interfaces;
 using BSC_C = BurningStudioCompact.Classes;
 using BSC_BSSMain = BurningStudioSmart.BurningStudioSmart;
-using BSC_PC = BurningStudioCompact.Classes.ProjectCreator;
 
 namespace BurningStudioCompact {
 	public enum DiscType { DVD, BD };

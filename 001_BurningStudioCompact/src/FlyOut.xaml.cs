@@ -8,8 +8,6 @@ using BurningStudioCompact.Interfaces;
 
 namespace BurningStudioCompact
 {
-	public delegate void CollapsedExpandedHandler( object sender, RoutedEventArgs e );
-	
 	public partial class FlyOut : UserControl {
 		
 		protected Control currentPage;

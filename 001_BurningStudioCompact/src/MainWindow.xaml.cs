@@ -243,8 +243,10 @@ namespace BurningStudioCompact
                     break;
             }
 
-            // The percent is passed straight to the ring, which clamps negative values to 0.
+            // The percent is passed straight to the ring, which clamps negative values to 0, and
+            // to the disc, whose laser follows it.
             ProgressRing.Value = state.nPercent;
+            mainDisc.Percent = state.nPercent;
 
             if (MainDisplay.CurrentPage is Interfaces.IStateListener)
             {

@@ -15,12 +15,7 @@ using BurningStudioCompact.Interfaces;
 using BurningStudioCompact.Extensions;
 using Lang = Ash_Lang2.Interop.Lang;
 using BSC = BurningStudioCompact;
-using BSC_PC = BurningStudioCompact.Classes.ProjectCreator;
-using BSC_PC_I = BurningStudioCompact.Classes.ProjectCreator.ISO;
-using BSC_PC_DI = BurningStudioCompact.Classes.ProjectCreator.DataItem;
-using BSC_PC_B = BurningStudioCompact.Classes.ProjectCreator.Bootimage;
 using BSC_EX = BurningStudioCompact.Extensions;
-using BSC_INET = Ash_Inet2.Interop.InetCom;
 using BSC_C = BurningStudioCompact.Classes;
 using System.Windows.Media.Animation;
 

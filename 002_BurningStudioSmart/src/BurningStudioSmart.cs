@@ -255,13 +255,13 @@ namespace BurningStudioSmart
         // internal enums
         public enum State : short
         {
-            WaitFilesFolders = 0,
-            Burn = 1,
-            EnumDrives = 2,
-            SelectDrive = 3,
-            Aborted = 4,
-            Error = 0xfe,
-            Done = 0xff,
+            STATE_IDLE = 0,
+            STATE_BURNING = 1,
+            STATE_ENUMMEDIA = 2,
+            STATE_SELECTMEDIA = 3,
+            STATE_ABORT = 4,
+            STATE_INTERNALERROR = 0xfe,
+            STATE_FINISHED = 0xff,
         }
 
         public enum Result : short
@@ -269,38 +269,38 @@ namespace BurningStudioSmart
             OK = 0,
             NoFilesOrFolders = 1,
             NoDrivesEnumerated = 2,
-            NoDriveOrDisc = 3,
+            DeviceIsEmpty = 3,
             NoDrive = 4,
-            DiscNotEmpty = 5,
-            DiscTooSmall = 6,
+            MediumNotEmpty = 5,
+            MediumTooSmall = 6,
         }
 
         public enum Disc : short
         {
-            None = 0,
-            DVD = 1,
-            BD = 2,
-            CDR = 3,
+            DISC_NONE = 0,
+            DISC_DVDROM = 1,
+            DISC_ROM = 2,
+            DISC_CDROM = 3,
         }
 
         public enum Project : short
         {
-            Data = 0, // CD/DVD/BD Data
+            PRJ_DATA = 0, // CD/DVD/BD Data
         }
 
         public enum ProgressType : short
         {
             Unknown = 0,
             Prepare = 1,
-            Write = 2,
-            SimulateWrite = 3,
-            VerifyWrite = 4,
+            BSSPT_WRITING_CDDVD = 2,
+            BSSPT_SIMULATION = 3,
+            BSSPT_VERIFICATION = 4,
             InputAnalysis = 5,
             StoreDiscImage = 6,
-            Prebuffering = 7,	// DVD/BD Player needs some seconds before playback of DVD-Video can be started
+            BSSPT_BUFFERING_DATA = 7,	// DVD/BD Player needs some seconds before playback of DVD-Video can be started
             StreamPrepare = 8,
             StreamOpen = 9,
-            Cache = 10,	// Logical Block/Cluster writing
+            BSSPT_CACHING_DATA = 10,	// Logical Block/Cluster writing
         }
     }
 }
