@@ -131,13 +131,13 @@ namespace BurningStudioCompact
             inited = true;
 
             // Everything from here to the checks runs once, guarded by inited.
-            Title = Codeman.ApplicationName;
+            Title = BurningStudioCompact14.Codeman.ApplicationName;
 
             AshInetManager.SetBaseFolder(System.Windows.Forms.Application.StartupPath);
 
-            AshInetManager.SetProductID(Codeman.ProductNumber);
-            AshInetManager.SetProductVersion(Codeman.VersionShort);
-            AshInetManager.SetProductName(Codeman.ApplicationName);
+            AshInetManager.SetProductID(BurningStudioCompact14.Codeman.ProductNumber);
+            AshInetManager.SetProductVersion(BurningStudioCompact14.Codeman.VersionShort);
+            AshInetManager.SetProductName(BurningStudioCompact14.Codeman.ApplicationName);
             AshInetManager.SetProductLang(AshLangManager.CurrentLanguage.FullID);
 
             // Registration data lives in an "ash_inet" subkey of the settings key, both under the
