@@ -23,8 +23,10 @@ namespace Tests
             Assert.Contains(Environment.ProcessId.ToString(), arguments);
             Assert.False(probe.Helper.HasExited);
 
+            // Dispose also disposes the helper's Process: watch the helper through one of our own
+            Process helper = Process.GetProcessById(probe.Helper.Id);
             probe.Dispose();
-            Assert.True(probe.Helper.WaitForExit(5000));
+            Assert.True(helper.WaitForExit(5000));
         }
     }
 }

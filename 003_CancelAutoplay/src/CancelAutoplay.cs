@@ -29,8 +29,16 @@ namespace CancelAutoplay
         {
             if (cancelAutoplayProcess != null)
             {
-                PostThreadMessage(cancelAutoplayProcess.Id, WM_QUIT, 0, 0);
-                cancelAutoplayProcess.Kill();
+                if (!cancelAutoplayProcess.HasExited)
+                {
+                    PostThreadMessage(cancelAutoplayProcess.Threads[0].Id, WM_QUIT, 0, 0);
+                    if (!cancelAutoplayProcess.WaitForExit(1000))
+                    {
+                        cancelAutoplayProcess.Kill();
+                    }
+                }
+                cancelAutoplayProcess.Dispose();
+                cancelAutoplayProcess = null;
             }
         }
     }
