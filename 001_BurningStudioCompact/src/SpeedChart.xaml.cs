@@ -18,14 +18,8 @@ namespace BurningStudioCompact
 		public SpeedChart()
 		{
 			InitializeComponent();
-			CompositionTarget.Rendering += new EventHandler( CompositionTarget_Rendering );
-			
-			Random r = new Random();
-			for ( int index = 0; index < 300; index++ )
-			{
-				this.AddSpeed( r.Next( 100 * 1024 * 1024 ) );	
-			}
-			
+			Loaded += delegate { CompositionTarget.Rendering += new EventHandler( CompositionTarget_Rendering ); };
+			Unloaded += delegate { CompositionTarget.Rendering -= new EventHandler( CompositionTarget_Rendering ); };
 		}
 
 		public void AddSpeed( double speed )
@@ -44,7 +38,7 @@ namespace BurningStudioCompact
 		
 		void CompositionTarget_Rendering(object sender, EventArgs e) 
 		{
-			if ( !dirty || ActualHeight <= 0.01 ) 
+			if ( !dirty || ActualHeight <= 0.01 || data.Count == 0 ) 
 			{
 				return;
 			}
@@ -65,10 +59,10 @@ namespace BurningStudioCompact
 					ctx.LineTo( new Point( x, y ), true /* is stroked */, true /* is smooth join */ );
 					x += widthPixels;
 				}
-				
-				geometry.Freeze();
-				path.Data = geometry;
 			}
+			
+			geometry.Freeze();
+			path.Data = geometry;
 		}
 
 	}
