@@ -206,6 +206,9 @@ namespace BurningStudioCompact
 				this.Loading = backgroundWorkers.Count > 0;
 				UpdateStatus();
 			}
+
+			if (e.Error != null)
+				MessageBox.Show(Ash_Lang2.Interop.Lang._("BurningStudioCompact.FilesFoldersPage.AddFolder.Error", "Not all files could be added: %ERROR%").Replace("%ERROR%", e.Error.Message));
 		}
 
 		protected void addFilesInFolder(string path, string discPath, BackgroundWorker worker, DoWorkEventArgs e)
