@@ -36,42 +36,48 @@ namespace BurningStudioCompact.Classes
 		public void Load() 
 		{
 			
-	  	RegistryKey key = Registry.CurrentUser.OpenSubKey( WindowsRegistryKey + "\\" + Settings.SubKey, false );
-			if ( key == null ) 
+	  	using ( RegistryKey key = Registry.CurrentUser.OpenSubKey( WindowsRegistryKey + "\\" + Settings.SubKey, false ) )
 			{
-				return;
-			}
+				if ( key == null ) 
+				{
+					return;
+				}
 
-			string lang = "en-US";
-			if ( CultureInfo.CurrentCulture.Name == "de-DE" )
-			{
-				lang = "de-DE";
-			}
+				string lang = "en-US";
+				if ( CultureInfo.CurrentCulture.Name == "de-DE" )
+				{
+					lang = "de-DE";
+				}
 
-			this.LanguageID = new LanguageID( ( string ) key.GetValue( "Language", lang ) );
-			this.Mode = System.Convert.ToInt16( key.GetValue( "mode", 1 ) );
-			this.Top = System.Convert.ToInt16( key.GetValue( "Top", 0 ) );
-			this.Left = System.Convert.ToInt16( key.GetValue( "Left", 0 ) );
+				this.LanguageID = new LanguageID( ( string ) key.GetValue( "Language", lang ) );
+				this.Mode = System.Convert.ToInt16( key.GetValue( "mode", 1 ) );
+				this.Top = System.Convert.ToInt16( key.GetValue( "Top", 0 ) );
+				this.Left = System.Convert.ToInt16( key.GetValue( "Left", 0 ) );
+			}
 				
-			RegistryKey skinKey = Registry.CurrentUser.OpenSubKey( WindowsRegistryKey + "\\" + Settings.SkinKey, false );
-			if ( skinKey == null ) 
+			using ( RegistryKey skinKey = Registry.CurrentUser.OpenSubKey( WindowsRegistryKey + "\\" + Settings.SkinKey, false ) )
 			{
-				return;
-			}
+				if ( skinKey == null ) 
+				{
+					return;
+				}
 
-			if ( skinKey.GetValue( "Path" ) != null ) 
-			{
-				this.SkinPath = Path.Combine( System.Convert.ToString( skinKey.GetValue( "Path" ) ), "compact" );
+				if ( skinKey.GetValue( "Path" ) != null ) 
+				{
+					this.SkinPath = Path.Combine( System.Convert.ToString( skinKey.GetValue( "Path" ) ), "compact" );
+				}
 			}
 
 		}
 		
 		public void Save() 
 		{
-		  RegistryKey key = Registry.CurrentUser.CreateSubKey( WindowsRegistryKey + "\\" + Settings.SubKey );
-			key.SetValue( "mode", Mode );
-			key.SetValue( "Top", Top );
-			key.SetValue( "Left", Left );
+		  using ( RegistryKey key = Registry.CurrentUser.CreateSubKey( WindowsRegistryKey + "\\" + Settings.SubKey ) )
+			{
+				key.SetValue( "mode", Mode );
+				key.SetValue( "Top", Top );
+				key.SetValue( "Left", Left );
+			}
 		}
 		
 	}
