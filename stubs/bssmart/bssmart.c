@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native burning engine bssmart.dll, which drives optical drives: only the
- * functions 002_BurningStudioSmart calls, with its states and results. A drive is a folder: the
+ * functions BurningStudioSmart calls, with its states and results. A drive is a folder: the
  * setting BSSMART_DRIVES holds folders separated by ':', read when the drives are enumerated. The
  * queued files and folders are kept for real, and a burn writes them into the chosen drive's folder
  * at their disc paths ('\' in a disc path separates folders). Strings are UTF-16 in and out; each

@@ -1,5 +1,5 @@
 /*
- * Stand-in for Windows' user32.dll: only PostThreadMessage, which 003_CancelAutoplay calls. Nothing
+ * Stand-in for Windows' user32.dll: only PostThreadMessage, which CancelAutoplay calls. Nothing
  * here has a message queue, so it posts nothing and returns 0.
  */
 int PostThreadMessage(int idThread, int msg, int wParam, int lParam)
