@@ -35,10 +35,10 @@ namespace BurningStudioCompact
 
         public void UpdateState(BurningStudioSmart.BurningStudioSmart.StateInfo info)
         {
-            // DISC_ROM is labelled BD; any value not listed, including no disc, shows "--".
+            // DISC_BDROM is labelled BD; any value not listed, including no disc, shows "--".
             switch ((BurningStudioSmart.BurningStudioSmart.Disc)info.nDiscInDrive)
             {
-                case BurningStudioSmart.BurningStudioSmart.Disc.DISC_ROM:
+                case BurningStudioSmart.BurningStudioSmart.Disc.DISC_BDROM:
                     DiscTypeLabel.Content = Lang._("BurningStudioCompact.BurnFlyoutPage.DiscType.BD", "CD: BD");
                     break;
                 case BurningStudioSmart.BurningStudioSmart.Disc.DISC_CDROM:

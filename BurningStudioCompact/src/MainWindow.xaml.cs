@@ -230,11 +230,11 @@ namespace BurningStudioCompact
             mainDisc.Rotate = state.nState == (Int16)BurningStudioSmart.BurningStudioSmart.State.STATE_BURNING;
             mainDisc.Shown = !(state.nDiscInDrive == (Int16)BurningStudioSmart.BurningStudioSmart.Disc.DISC_NONE);
 
-            // DISC_ROM shows the BD image, and both DVD-ROM and CD-ROM show the DVD image. Any
+            // DISC_BDROM shows the BD image, and both DVD-ROM and CD-ROM show the DVD image. Any
             // other value keeps the previous DiscType.
             switch ((BurningStudioSmart.BurningStudioSmart.Disc)state.nDiscInDrive)
             {
-                case BurningStudioSmart.BurningStudioSmart.Disc.DISC_ROM:
+                case BurningStudioSmart.BurningStudioSmart.Disc.DISC_BDROM:
                     mainDisc.DiscType = DiscType.BD;
                     break;
                 case BurningStudioSmart.BurningStudioSmart.Disc.DISC_DVDROM:

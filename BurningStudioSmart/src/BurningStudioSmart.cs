@@ -279,7 +279,7 @@ namespace BurningStudioSmart
         {
             DISC_NONE = 0,
             DISC_DVDROM = 1,
-            DISC_ROM = 2,
+            DISC_BDROM = 2,
             DISC_CDROM = 3,
         }
 
