@@ -12,9 +12,7 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Interop;
 using System.Diagnostics;
-using BSC = BurningStudioCompact;
-using BSC_C = BurningStudioCompact.Classes;
-using System.Configuration.Assemblies;
+using BurningStudioCompact.Classes;
 
 namespace BurningStudioCompact {
 	/// <summary>
@@ -26,7 +24,7 @@ namespace BurningStudioCompact {
 		/// The "Global\\" prefix makes the mutex shared across sessions. It is created unowned, so
 		/// ownership comes only from WaitOne in OnStartup.
 		/// </summary>
-		protected Mutex mutex = new Mutex(false, "Global\\" + BSC_C.RegistryAccess.MutexName);
+		protected Mutex mutex = new Mutex(false, "Global\\" + RegistryAccess.MutexName);
 
 		public App() {
 			InitializeComponent();
@@ -36,7 +34,7 @@ namespace BurningStudioCompact {
 		public static void Main(string[] args) {
 			// This is checked before the splash is created, so an exit request never shows any UI.
 			if (args.Contains("/exit")) {
-				BSC_C.ProcessHelper.FindAndKillProcess(BSC_C.RegistryAccess.ProcessName);
+				ProcessHelper.FindAndKillProcess(RegistryAccess.ProcessName);
 				return;
 			}
 
@@ -67,7 +65,7 @@ namespace BurningStudioCompact {
 				Current.ShutdownMode = ShutdownMode.OnExplicitShutdown;
 				Current.Shutdown();
 
-				BSC_C.ProcessHelper.FindAndSetForegroundProcess(BSC_C.RegistryAccess.ProcessName);
+				ProcessHelper.FindAndSetForegroundProcess(RegistryAccess.ProcessName);
 				return;
 			}
 

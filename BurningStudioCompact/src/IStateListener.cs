@@ -4,8 +4,6 @@
  */
 using System;
 
-using BSC = BurningStudioCompact;
-
 namespace BurningStudioCompact {
 
 	public delegate void CollapsedExpandedHandler(object sender, EventArgs e);

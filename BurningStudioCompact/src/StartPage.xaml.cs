@@ -14,16 +14,13 @@ using System.Windows.Input;
 using BurningStudioCompact.Interfaces;
 using BurningStudioCompact.Extensions;
 using Lang = Ash_Lang2.Interop.Lang;
-using BSC = BurningStudioCompact;
-using BSC_EX = BurningStudioCompact.Extensions;
-using BSC_C = BurningStudioCompact.Classes;
 using System.Windows.Media.Animation;
 
 namespace BurningStudioCompact {
 	/// <summary>
 	/// Interaktionslogik für StartPage.xaml
 	/// </summary>
-	public partial class StartPage : UserControl, BSC.Interfaces.IEnterLeavable {
+	public partial class StartPage : UserControl, IEnterLeavable {
 
 		/// <summary>
 		/// 300 ms, the length of each fade.
@@ -33,7 +30,7 @@ namespace BurningStudioCompact {
 		protected BurningStudioSmart.BurningStudioSmart smartInstance;
 		protected Display display;
 
-		public StartPage(Display display, BurningStudioSmart.BurningStudioSmart smart, BSC_C.Settings settings) {
+		public StartPage(Display display, BurningStudioSmart.BurningStudioSmart smart, Classes.Settings settings) {
 			InitializeComponent();
 			this.smartInstance = smart;
 			this.display = display;
