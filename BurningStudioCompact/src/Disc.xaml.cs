@@ -104,8 +104,7 @@ namespace BurningStudioCompact
 			set
 			{
 				percent = value;
-				double d = 86.0 - 0.68 * percent;
-				LaserAndSmoke.SetValue(Canvas.LeftProperty, d);
+				LaserAndSmoke.SetValue(Canvas.LeftProperty, 86.0 - 0.68 * percent);
 			}
 		}
 
